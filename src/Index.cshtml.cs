@@ -2,9 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Microsoft.AspNetCore.Blazor;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Layouts;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.RenderTree;
 using Microsoft.JSInterop;
 
@@ -232,7 +232,7 @@ namespace MyWebApp.Pages
             builder.OpenElement(sequence, "input");
             builder.AddAttribute(sequence + 1, "id", id);
             builder.AddAttribute(sequence + 2, "type", "text");
-            builder.AddAttribute(sequence + 3, "value", BindMethods.GetValue(value));
+            builder.AddAttribute(sequence + 3, "value", BindConverter.FormatValue(value));
             // The binder writes the changed text back through the setter. It receives the current
             // value so it can convert the incoming string against it.
             builder.AddAttribute(sequence + 4, "onchange", EventCallback.Factory.CreateBinder(this, setter, value));
@@ -251,7 +251,7 @@ namespace MyWebApp.Pages
             builder.OpenElement(sequence, "input");
             builder.AddAttribute(sequence + 1, "id", id);
             builder.AddAttribute(sequence + 2, "type", "checkbox");
-            builder.AddAttribute(sequence + 3, "checked", BindMethods.GetValue(value));
+            builder.AddAttribute(sequence + 3, "checked", BindConverter.FormatValue(value));
             builder.AddAttribute(sequence + 4, "onchange", EventCallback.Factory.CreateBinder(this, setter, value));
             builder.SetUpdatesAttributeName("checked");
             builder.CloseElement();
@@ -264,7 +264,7 @@ namespace MyWebApp.Pages
         {
             builder.OpenElement(sequence, "button");
             builder.AddAttribute(sequence + 1, "class", "btn btn-primary");
-            builder.AddAttribute(sequence + 2, "onclick", EventCallback.Factory.Create<UIMouseEventArgs>(this, onClick));
+            builder.AddAttribute(sequence + 2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));
             builder.AddMarkupContent(sequence + 3, caption);
             builder.CloseElement();
         }
@@ -273,7 +273,7 @@ namespace MyWebApp.Pages
         /// Capture runs only after rendering because the canvas div does not exist in the DOM
         /// before the first render.
         /// </summary>
-        protected override void OnAfterRender()
+        protected override void OnAfterRender(bool firstRender)
         {
             if (!this.signatureActivated)
             {
@@ -282,7 +282,7 @@ namespace MyWebApp.Pages
                 JsRuntime.InvokeAsync<object>("zkSignature.capture");
                 signatureActivated = true;
             }
-            base.OnAfterRender();
+            base.OnAfterRender(firstRender);
         }
 
         async void buttonEraseSignatureClick()
@@ -375,7 +375,7 @@ namespace MyWebApp.Pages
 
             StringBuilder declaration1 = new StringBuilder();
             declaration1.AppendLine("Aus Anlass des oben beschriebenen Schadenfalles beauftrage ich das oben genannte Kfz-Sachverständigenbüro,");
-            declaration1.AppendLine("ein Gutachten zur Schadenhöhe zu erstellen. Das Sachverständigenbüroberechnet sein Honorar in Anlehnung an");
+            declaration1.AppendLine("ein Gutachten zur Schadenhöhe zu erstellen. Das Sachverständigenbüro berechnet sein Honorar in Anlehnung an");
             declaration1.AppendLine("die Schadenhöhe gemäß Honorartabelle des Sachverständigenbüros zzgl. erforderlicher Nebenkosten.");
             declaration1.AppendLine("Ich trete hiermit meinen Schadensersatzanspruch auf Erstattung der Sachverständigenkosten in Höhe des Bruttoendbetrages");
             declaration1.AppendLine("der Rechnung des beauftragten Sachverständigenbüros – bzw. Nettoendbetrages bei Vorsteuerabzugsberechtigung – unwiderruflich ");
