@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -221,6 +222,7 @@ namespace MyWebApp.Pages
             builder.AddMarkupContent(122, "\r\n<br><br>\r\n");
             AddButton(builder, 123, buttonOkClick, "\r\n    Speichern\r\n");
             builder.AddMarkupContent(127, "\r\n<br>\r\n<br>");
+            builder.AddContent(128, DebugOutput);
         }
 
         /// <summary>
@@ -320,12 +322,13 @@ namespace MyWebApp.Pages
         {
             try
             {
-                CreatePDF();
+                await CreatePDF();
                 await JsRuntime.InvokeAsync<object>("exampleJsFunctions.doNothing");
             }
             catch (Exception x)
             {
                 DebugOutput = x.Message;
+                StateHasChanged();
             }
         }
 
@@ -334,7 +337,7 @@ namespace MyWebApp.Pages
         /// first to start a new document, and savePDF must come last. Coordinates go straight to
         /// the script; y is a running cursor down the page.
         /// </summary>
-        async void CreatePDF()
+        async Task CreatePDF()
         {
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.createPDF");
 

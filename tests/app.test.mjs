@@ -134,8 +134,16 @@ test('"Speichern" saves the filled form as <plate>.pdf, or doc.pdf without a pla
         const [download] = await Promise.all([page.waitForEvent('download'), page.click('text=Speichern')]);
         return download;
     };
+    // The page's call after the PDF, doNothing, must come only once the PDF is saved.
+    await page.evaluate(() => {
+        const f = window.exampleJsFunctions;
+        window.calls = [];
+        for (const name of ['savePDF', 'doNothing']) { const g = f[name]; f[name] = (...a) => { calls.push(name); return g(...a); }; }
+    });
     const download = await save();
     assert.equal(download.suggestedFilename(), 'AB-C 123.pdf');
+    await page.waitForFunction(() => calls.includes('doNothing'));
+    assert.deepEqual(await page.evaluate(() => calls), ['savePDF', 'doNothing']);
     const pdf = (await readFile(await download.path())).toString('latin1');
     for (const value of Object.values(entries)) assert.ok(pdf.includes(`(${value}) Tj`), value);
     for (const label of ['Vers. des Unfallgegners:', 'Kennz. des Unfallgegners:', 'Name des Geschädigten:', 'Gutachten-Nr.:'])
