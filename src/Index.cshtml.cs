@@ -20,7 +20,7 @@ namespace MyWebApp.Pages
     /// renders. Each helper claims a block of numbers, so the next literal skips past that block.
     /// </summary>
     [Layout(typeof(MainLayout))]
-    [Microsoft.AspNetCore.Components.RouteAttribute("/")]
+    [Route("/")]
     public class Index : ComponentBase
     {
 
