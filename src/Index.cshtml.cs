@@ -341,15 +341,15 @@ namespace MyWebApp.Pages
         {
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.createPDF");
 
-            StringBuilder f = new StringBuilder();
-            f.AppendLine("staatl.gepr.Techniker Max Muster");
-            f.AppendLine("Musterstraße 1");
-            f.AppendLine("12345 Musterstadt");
-            f.AppendLine("");
-            f.AppendLine("Telefon: 01234/567890");
-            f.AppendLine("Fax: 01234/567891");
-            f.AppendLine("Mobil: 0170/0000000");
-            f.AppendLine("E-Mail: info@gutachter.example");
+            StringBuilder letterhead = new StringBuilder();
+            letterhead.AppendLine("staatl.gepr.Techniker Max Muster");
+            letterhead.AppendLine("Musterstraße 1");
+            letterhead.AppendLine("12345 Musterstadt");
+            letterhead.AppendLine("");
+            letterhead.AppendLine("Telefon: 01234/567890");
+            letterhead.AppendLine("Fax: 01234/567891");
+            letterhead.AppendLine("Mobil: 0170/0000000");
+            letterhead.AppendLine("E-Mail: info@gutachter.example");
 
             // Labels and entries are printed as two parallel columns, one line each. Their order
             // and count must match, or values appear beside the wrong label.
@@ -411,7 +411,7 @@ namespace MyWebApp.Pages
             // Letterhead block at y=30. The logo sits 5 units higher so it lines up with the first
             // text line.
             int y = 30;
-            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", f.ToString(), 10, 1.25, 20, y, "left", 0);
+            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", letterhead.ToString(), 10, 1.25, 20, y, "left", 0);
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addLogo", 120, y - 5, 70, 35);
 
             // Title at y=74, below the eight letterhead lines.
