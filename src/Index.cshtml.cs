@@ -58,13 +58,13 @@ namespace MyWebApp.Pages
             get;
         }
 
-        bool AcceptingChancelDecl
+        bool AcceptingCancelDecl
         {
             set;
             get;
         }
 
-        bool AcceptingChancelDelc2
+        bool AcceptingCancelDecl2
         {
             set;
             get;
@@ -166,7 +166,7 @@ namespace MyWebApp.Pages
             builder.AddAttribute(78, "width", "50");
             // AddCheckBox takes 79 to 83, so the next literal is 84. The same gap appears after
             // each checkbox below.
-            AddCheckBox(builder, 79, "Checkbox2", AcceptingChancelDecl, value => AcceptingChancelDecl = value);
+            AddCheckBox(builder, 79, "Checkbox2", AcceptingCancelDecl, value => AcceptingCancelDecl = value);
             builder.CloseElement();
             builder.AddMarkupContent(84, "\r\n        ");
             builder.AddMarkupContent(85, "<td>Ich bestätige, dass ich die Widerrufsbelehrung und das Muster-Widerrufsformular erhalten habe.</td>\r\n    ");
@@ -176,7 +176,7 @@ namespace MyWebApp.Pages
             builder.AddMarkupContent(88, "\r\n        ");
             builder.OpenElement(89, "td");
             builder.AddAttribute(90, "width", "50");
-            AddCheckBox(builder, 91, "Checkbox3", AcceptingChancelDelc2, value => AcceptingChancelDelc2 = value);
+            AddCheckBox(builder, 91, "Checkbox3", AcceptingCancelDecl2, value => AcceptingCancelDecl2 = value);
             builder.CloseElement();
             builder.AddMarkupContent(96, "\r\n        ");
             builder.AddMarkupContent(97,
@@ -311,8 +311,8 @@ namespace MyWebApp.Pages
             VictimsName = string.Empty;
             ReportNo = "WG-444-";
             IsAcceptingPrivacyCond = false;
-            AcceptingChancelDecl = false;
-            AcceptingChancelDelc2 = false;
+            AcceptingCancelDecl = false;
+            AcceptingCancelDecl2 = false;
             Vorzugssteuerberechtigt = false;
             await JsRuntime.InvokeAsync<object>("zkSignature.clear");
             await JsRuntime.InvokeAsync<object>("zkSignature.capture");
@@ -440,14 +440,14 @@ namespace MyWebApp.Pages
             y += 20;
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", "Nur bei Auftragserteilung außerhalb der Geschäftsräume", 10, 2.0, 20, y, "left", 0);
             y += 2;
-            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, AcceptingChancelDecl ? "DF" : "S");
+            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, AcceptingCancelDecl ? "DF" : "S");
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", declaration3.ToString(), 8, 1.15, 30, y + 3, "justify", 160);
 
             // y=223 for the heading, then y=225 for the early-start box.
             y += 12;
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", "Erklärung des Kunden zur Ausführung der beauftragten Arbeiten vor Ablauf der Widerrufsfrist", 10, 1.25, 20, y, "left", 0);
             y += 2;
-            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, AcceptingChancelDelc2 ? "DF" : "S");
+            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, AcceptingCancelDecl2 ? "DF" : "S");
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", declaration4.ToString(), 8, 1.15, 30, y + 3, "justify", 160);
 
             // y=241 for the input-tax box.
