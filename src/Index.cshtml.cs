@@ -70,7 +70,7 @@ namespace MyWebApp.Pages
             get;
         }
 
-        bool Vorzugssteuerberechtigt
+        bool Vorsteuerabzugsberechtigt
         {
             set;
             get;
@@ -196,7 +196,7 @@ namespace MyWebApp.Pages
             builder.AddMarkupContent(100, "\r\n        ");
             builder.OpenElement(101, "td");
             builder.AddAttribute(102, "width", "50");
-            AddCheckBox(builder, 103, "Checkbox4", Vorzugssteuerberechtigt, value => Vorzugssteuerberechtigt = value);
+            AddCheckBox(builder, 103, "Checkbox4", Vorsteuerabzugsberechtigt, value => Vorsteuerabzugsberechtigt = value);
             builder.CloseElement();
             builder.AddMarkupContent(108, "\r\n        ");
             builder.AddMarkupContent(109, "<td>Ich bin Vorsteuerabzugsberechtigt.</td>\r\n    ");
@@ -313,7 +313,7 @@ namespace MyWebApp.Pages
             IsAcceptingPrivacyCond = false;
             AcceptingCancelDecl = false;
             AcceptingCancelDecl2 = false;
-            Vorzugssteuerberechtigt = false;
+            Vorsteuerabzugsberechtigt = false;
             await JsRuntime.InvokeAsync<object>("zkSignature.clear");
             await JsRuntime.InvokeAsync<object>("zkSignature.capture");
         }
@@ -452,7 +452,7 @@ namespace MyWebApp.Pages
 
             // y=241 for the input-tax box.
             y += 16;
-            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, Vorzugssteuerberechtigt ? "DF" : "S");
+            await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addRect", 20, y, 3, 3, Vorsteuerabzugsberechtigt ? "DF" : "S");
             await JsRuntime.InvokeAsync<object>("exampleJsFunctions.addText", "Ich bin Vorsteuerabzugsberechtigt", 8, 1.15, 30, y + 3, "justify", 160);
 
             // y=246. The signature image is 92 by 36.8 units, a width-to-height ratio of 2.5.
